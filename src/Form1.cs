@@ -1311,8 +1311,8 @@ namespace dXBMC
                 xDirectory.Copy("Data Folder\\Pre Build Extras", "Data Folder\\Program Files\\XBMC", true);
                 writeOutputLine("Pre Build Extras directory copied");
                 //build build args
-                String cleanargs = " /out \"Data Folder\\Program Files\\Logs\\VS2003Log.txt\" /clean release xbox \"Data Folder\\Program Files\\XBMC\\xbmc.sln";
-                String buildargs = " /out \"Data Folder\\Program Files\\Logs\\VS2003Log.txt\" /build release xbox \"Data Folder\\Program Files\\XBMC\\xbmc.sln";
+                String cleanargs = " /out \"Data Folder\\Program Files\\Logs\\VS2003Log.txt\" /clean release xbox \"Data Folder\\Program Files\\XBMC\\xbmc.sln\"";
+                String buildargs = " /out \"Data Folder\\Program Files\\Logs\\VS2003Log.txt\" /build release xbox \"Data Folder\\Program Files\\XBMC\\xbmc.sln\"";
                 //do clean if asked (used to temporarily be mandatory to not give false nondll.idl errors)
                 if (cRebuild.Checked)
                 {
