@@ -4,6 +4,7 @@
 # Mono takes the program's Windows paths as single file names, so the package folders are made
 # under those names here; Debian's svn stands in the SVN folder, and the Visual Studio and WinRAR
 # stand-ins beside this script are registered where getVsNetLocation and getWRlocation look.
+# fonts.conf gives the form the font sizes it is laid out for.
 set -e
 stubs=$(cd "$(dirname "$0")" && pwd)
 cd "$stubs/../src/bin/Debug/net48"
@@ -12,6 +13,7 @@ for d in "Post Build Extras" "Pre Build Extras" "Program Files\\Docs" "Program F
 done
 ln -sf "$(command -v svn)" "Data Folder\\Program Files\\SVN\\svn"
 export MONO_REGISTRY_PATH="$PWD/registry"
+export FONTCONFIG_FILE="$stubs/fonts.conf"
 key() {
     mkdir -p "$MONO_REGISTRY_PATH/LocalMachine/$1"
     printf '<values>\n<value name="%s" type="string">%s</value>\n</values>\n' "$2" "$3" > "$MONO_REGISTRY_PATH/LocalMachine/$1/values.xml"
