@@ -13,7 +13,7 @@ namespace dXBMC.Tests
         public void OptionsStartAnUnattendedBuildThatLogsThemAndEnds()
         {
             string folder = Lab.NewFolder();
-            Lab.RunUnattended(folder, "-BuildType Local --email=0 /Rename:XBMC-nightly");
+            Lab.RunUnattended(folder, "-BuildType Local --email=0 /rename:XBMC-nightly");
             string log = Lab.Log(folder);
             Assert.Contains("Batch: True", log);
             Assert.Contains("BuildType: Local", log);
