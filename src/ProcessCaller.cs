@@ -47,12 +47,14 @@ namespace dXBMC
             String file = FileName.Trim('"');
             String arguments = Arguments;
             if (File.Exists(Path.Combine(WorkingDirectory, file)))
-                file = Path.Combine(WorkingDirectory, file);
-            //Mono turns backslashes in a program's name into slashes, env runs it by its own name
-            if (Path.DirectorySeparatorChar != '\\' && file.Contains("\\") && File.Exists(file))
             {
-                arguments = "\"" + file + "\" " + arguments;
-                file = "/usr/bin/env";
+                file = Path.Combine(WorkingDirectory, file);
+                //Mono turns backslashes in a program's name into slashes, env runs it by its own name
+                if (Path.DirectorySeparatorChar != '\\' && file.Contains("\\"))
+                {
+                    arguments = "\"" + file + "\" " + arguments;
+                    file = "/usr/bin/env";
+                }
             }
             process = new Process();
             process.StartInfo = new ProcessStartInfo(file, arguments);
@@ -91,11 +93,11 @@ namespace dXBMC
                 EventHandler<DataReceivedEventArgs> handler = line.Item1 ? StdErrReceived : StdOutReceived;
                 if (handler == null)
                     continue;
-                object[] args = { this, new DataReceivedEventArgs(line.Item2) };
+                DataReceivedEventArgs e = new DataReceivedEventArgs(line.Item2);
                 if (sync != null && sync.InvokeRequired)
-                    sync.Invoke(handler, args);
+                    sync.Invoke(handler, new object[] { this, e });
                 else
-                    handler.DynamicInvoke(args);
+                    handler(this, e);
             }
             process.WaitForExit();
         }
