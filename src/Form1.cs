@@ -123,7 +123,7 @@ namespace dXBMC
                 tabControl.TabPages[0].Enabled = false;
                 tabControl.TabPages[1].Enabled = false;
                 tabControl.SelectTab(2);
-                threadBuild.Start();
+                Shown += delegate { threadBuild.Start(); };
             }
             
         }
@@ -692,12 +692,15 @@ namespace dXBMC
                 FTP.OpenUpload(file, Path.GetFileName(file));                
                 while (FTP.DoUpload() > 0)
                 {
-                    pbTask.PerformStep();
-                    pbTotal.PerformStep();
-                    labelTotalpct.Text = ((int)(((double)pbTotal.Value / (double)pbTotal.Maximum) * 100)) + "%";
+                    Invoke((MethodInvoker)delegate
+                    {
+                        pbTask.PerformStep();
+                        pbTotal.PerformStep();
+                        labelTotalpct.Text = ((int)(((double)pbTotal.Value / (double)pbTotal.Maximum) * 100)) + "%";
+                    });
                 }
                 totaltransfered += FTP.BytesTotal;
-                labelTaskpct.Text = Convert.ToString((int)(totaltransfered / directorysize * 100.0)) + "%";
+                Invoke((MethodInvoker)delegate { labelTaskpct.Text = Convert.ToString((int)(totaltransfered / directorysize * 100.0)) + "%"; });
             }
             foreach (string directory in Directory.GetDirectories(sourceDir))
             {
@@ -783,10 +786,13 @@ namespace dXBMC
             if (cFtp.Checked)
             {
 
-                labelTask.Text = "FTP";
-                //progress busting to display something
-                pbTotal.Maximum = 232100;
-                pbTotal.Value = 185680;
+                Invoke((MethodInvoker)delegate
+                {
+                    labelTask.Text = "FTP";
+                    //progress busting to display something
+                    pbTotal.Maximum = 232100;
+                    pbTotal.Value = 185680;
+                });
 
                 bool delete = true;
                 try
@@ -802,10 +808,10 @@ namespace dXBMC
                     {
                         double directorysize = 0;
                         totaltransfered = 0;
-                        labelTask.Text = "FTP Folder";
+                        Invoke((MethodInvoker)delegate { labelTask.Text = "FTP Folder"; });
                         directorysize = dirSize("Data Folder\\Program Files\\Build");
                         writeOutputLine("Folder size: " + directorysize);
-                        pbTask.Maximum = (int)(directorysize/500);
+                        Invoke((MethodInvoker)delegate { pbTask.Maximum = (int)(directorysize/500); });
                         writeOutputLine("FTPing folder " + txtRename.Text + " to " + txtIP.Text);
                         FTPDirRecursive("Data Folder\\Program Files\\Build", directorysize);
                         writeOutputLine("FTP complete");                        
@@ -813,14 +819,17 @@ namespace dXBMC
                     //rar file transfer
                     else
                     {
-                        labelTask.Text = "FTP Rar";
+                        Invoke((MethodInvoker)delegate { labelTask.Text = "FTP Rar"; });
                         writeOutputLine("FTPing " + txtRarname.Text + " to " + txtIP.Text);
                         FTP.OpenUpload(buildpath, Path.GetFileName(buildpath));
-                        pbTask.Maximum = (int)FTP.FileSize / 500;
+                        Invoke((MethodInvoker)delegate { pbTask.Maximum = (int)FTP.FileSize / 500; });
                         while (FTP.DoUpload() > 0)
                         {
-                            pbTask.PerformStep();
-                            labelTaskpct.Text = Convert.ToString(FTP.BytesTotal * 100 / (int)FTP.FileSize) + "%";
+                            Invoke((MethodInvoker)delegate
+                            {
+                                pbTask.PerformStep();
+                                labelTaskpct.Text = Convert.ToString(FTP.BytesTotal * 100 / (int)FTP.FileSize) + "%";
+                            });
                         }                        
                         writeOutputLine("FTP complete");                        
                     }
@@ -884,9 +893,12 @@ namespace dXBMC
         /// </summary>
         private void getSkins()
         {
-            labelTask.Text = "Getting Skins";
-            labelTaskpct.Text = "0%";
-            pbTotal.Value = 66000;
+            Invoke((MethodInvoker)delegate
+            {
+                labelTask.Text = "Getting Skins";
+                labelTaskpct.Text = "0%";
+                pbTotal.Value = 66000;
+            });
             try
             {
                 watcherXBMC.EnableRaisingEvents = false;
@@ -896,12 +908,15 @@ namespace dXBMC
 
                 foreach (Object skin in clbSkins.CheckedItems)
                 {
-                    if (skin.ToString().Length > 10)
-                        labelTask.Text = "Getting " + skin.ToString().Substring(0, 10);
-                    else
-                        labelTask.Text = "Getting " + skin.ToString();
-                    pbTask.Value = 0;
-                    pbTask.Maximum = 20000;
+                    Invoke((MethodInvoker)delegate
+                    {
+                        if (skin.ToString().Length > 10)
+                            labelTask.Text = "Getting " + skin.ToString().Substring(0, 10);
+                        else
+                            labelTask.Text = "Getting " + skin.ToString();
+                        pbTask.Value = 0;
+                        pbTask.Maximum = 20000;
+                    });
 
                     Directory.CreateDirectory("Data Folder\\Program Files\\Skins\\" + skin.ToString());
                     svn(skin.ToString(), "skins", "https://svn.sourceforge.net/svnroot/xboxmediacenter/" + skin.ToString());
@@ -909,11 +924,11 @@ namespace dXBMC
                     //bulid textures.xpr
                     String cd = Directory.GetCurrentDirectory().ToString();
                     Directory.SetCurrentDirectory("Data Folder\\Program Files\\Skins\\" + skin.ToString());
-                    labelTask.Text = "Building Textures";
+                    Invoke((MethodInvoker)delegate { labelTask.Text = "Building Textures"; });
                     runProcess("Build Textures for " + skin.ToString(), "media\\XBMCTex.bat", null);
 
                     //move build
-                    labelTask.Text = "Moving Build";
+                    Invoke((MethodInvoker)delegate { labelTask.Text = "Moving Build"; });
                     if (Directory.Exists("BUILD"))
                         Directory.Delete("BUILD", true);
                     writeOutputLine("Moving completed " + skin.ToString() + " build to extras folder");
@@ -965,8 +980,11 @@ namespace dXBMC
                 writeandMessage(ex.Message, "dXMBC ERROR");
             }
             writeOutputLine("getSkins completed at " + labelTaskpct.Text + " using maximum " + pbTask.Maximum);
-            labelTaskpct.Text = "100%";
-            pbTask.Value = pbTask.Maximum;
+            Invoke((MethodInvoker)delegate
+            {
+                labelTaskpct.Text = "100%";
+                pbTask.Value = pbTask.Maximum;
+            });
 
         }
 
@@ -975,14 +993,17 @@ namespace dXBMC
         /// </summary>
         private void getScripts()
         {
-            labelTask.Text = "Getting Scripts";
-            labelTaskpct.Text = "0%";
+            Invoke((MethodInvoker)delegate
+            {
+                labelTask.Text = "Getting Scripts";
+                labelTaskpct.Text = "0%";
+            });
             int numskins = 0;
             foreach (Object skin in clbSkins.CheckedItems)
             {
                 numskins++;
             }
-            pbTotal.Value = 66000+numskins*20000;
+            Invoke((MethodInvoker)delegate { pbTotal.Value = 66000+numskins*20000; });
             watcherXBMC.EnableRaisingEvents = false;
             watcherBuild.EnableRaisingEvents = false;
             watcherAll.EnableRaisingEvents = true;
@@ -991,12 +1012,15 @@ namespace dXBMC
             {
                 foreach (Object script in clbScripts.CheckedItems)
                 {
-                    if (script.ToString().Length > 10)
-                        labelTask.Text = "Getting " + script.ToString().Substring(0, 10);
-                    else
-                        labelTask.Text = "Gettings " + script.ToString();
-                    pbTask.Value = 0;
-                    pbTask.Maximum = 10000;
+                    Invoke((MethodInvoker)delegate
+                    {
+                        if (script.ToString().Length > 10)
+                            labelTask.Text = "Getting " + script.ToString().Substring(0, 10);
+                        else
+                            labelTask.Text = "Gettings " + script.ToString();
+                        pbTask.Value = 0;
+                        pbTask.Maximum = 10000;
+                    });
                     Directory.CreateDirectory("Data Folder\\Program Files\\Scripts\\" + script.ToString());
                     svn(script.ToString(), "scripts", "http://xbmc-scripting.googlecode.com/svn/trunk/" + script.ToString());
 
@@ -1040,8 +1064,11 @@ namespace dXBMC
                 writeandMessage(ex.Message, "dXMBC ERROR");
             }
             writeOutputLine("getScripts completed at "+labelTaskpct.Text+" using maximum "+pbTask.Maximum);
-            labelTaskpct.Text = "100%";
-            pbTask.Value = pbTask.Maximum;
+            Invoke((MethodInvoker)delegate
+            {
+                labelTaskpct.Text = "100%";
+                pbTask.Value = pbTask.Maximum;
+            });
         }
 
         /// <summary>
@@ -1049,21 +1076,24 @@ namespace dXBMC
         /// </summary>
         private void doWork()
         {
-            pbTotal.Maximum = 81600;
-            foreach (Object extra in clbSkins.CheckedItems)
+            Invoke((MethodInvoker)delegate
             {
-                pbTotal.Maximum += 20000;
-            }
-            foreach (Object extra in clbScripts.CheckedItems)
-            {
-                pbTotal.Maximum += 10000;
-            }
-            if(cFtp.Checked)
-                pbTotal.Maximum+=46420;
-            pbTask.Value = 0;
-            pbTotal.Value = 0;
-            labelTaskpct.Text = "0%";
-            labelTotalpct.Text = "0%";
+                pbTotal.Maximum = 81600;
+                foreach (Object extra in clbSkins.CheckedItems)
+                {
+                    pbTotal.Maximum += 20000;
+                }
+                foreach (Object extra in clbScripts.CheckedItems)
+                {
+                    pbTotal.Maximum += 10000;
+                }
+                if(cFtp.Checked)
+                    pbTotal.Maximum+=46420;
+                pbTask.Value = 0;
+                pbTotal.Value = 0;
+                labelTaskpct.Text = "0%";
+                labelTotalpct.Text = "0%";
+            });
             writeOutputLine("::dXBMC Process Started::");
             writeOutputLine("SETTINGS:\nBatch: " + cBatch.Checked + "\nBuildType: " + listBuildtype.Text+ "\nRebuild: " + cRebuild.Checked+ "\nFTP: " + cFtp.Checked
                 +"\nIP: "+txtIP.Text+"\nPort: "+txtPort.Text+"\nUser: "+txtUser.Text+"\nPath: "+txtPath.Text
@@ -1101,8 +1131,11 @@ namespace dXBMC
                 writeOutputLine("Deleting build folder");
                 Directory.Delete("Data Folder\\Program Files\\Build", true);
 
-                labelTotalpct.Text = "100%";
-                pbTotal.Value = pbTotal.Maximum;
+                Invoke((MethodInvoker)delegate
+                {
+                    labelTotalpct.Text = "100%";
+                    pbTotal.Value = pbTotal.Maximum;
+                });
             }
             catch(Exception e)
             {
@@ -1195,8 +1228,11 @@ namespace dXBMC
                 emailExit();
             }
             writeOutputLine("getSource completed at " + labelTaskpct.Text + " using maximum " + pbTask.Maximum);
-            labelTaskpct.Text = "100%";
-            pbTask.Value = pbTask.Maximum;
+            Invoke((MethodInvoker)delegate
+            {
+                labelTaskpct.Text = "100%";
+                pbTask.Value = pbTask.Maximum;
+            });
         }
 
         /// <summary>
@@ -1204,9 +1240,12 @@ namespace dXBMC
         /// </summary>
         private void getSource()
         {
-            labelTask.Text = "Downloading Source";
-            pbTask.Value = 0;
-            pbTask.Maximum = 60000;
+            Invoke((MethodInvoker)delegate
+            {
+                labelTask.Text = "Downloading Source";
+                pbTask.Value = 0;
+                pbTask.Maximum = 60000;
+            });
             watcherXBMC.EnableRaisingEvents = false;
             watcherBuild.EnableRaisingEvents = false;
             //remove old sources if build is a fresh checkout
@@ -1285,8 +1324,11 @@ namespace dXBMC
                 emailExit();
             }
             writeOutputLine("getSource completed at " + labelTaskpct.Text + " using maximum " + pbTask.Maximum);
-            labelTaskpct.Text = "100%";
-            pbTask.Value = pbTask.Maximum;
+            Invoke((MethodInvoker)delegate
+            {
+                labelTaskpct.Text = "100%";
+                pbTask.Value = pbTask.Maximum;
+            });
         }
 
         /// <summary>
@@ -1294,12 +1336,15 @@ namespace dXBMC
         /// </summary>
         private void rebuildXBMC()
         {
-            labelTask.Text = "Building Sources";
-            labelTaskpct.Text = "0%";
-            pbTask.Maximum = 6000;
-            pbTask.Value = 0;
-            //70% complete
-            pbTotal.Value = 60000;
+            Invoke((MethodInvoker)delegate
+            {
+                labelTask.Text = "Building Sources";
+                labelTaskpct.Text = "0%";
+                pbTask.Maximum = 6000;
+                pbTask.Value = 0;
+                //70% complete
+                pbTotal.Value = 60000;
+            });
             watcherXBMC.EnableRaisingEvents = true;
             try
             {
@@ -1377,12 +1422,15 @@ namespace dXBMC
         /// </summary>
         private void prepareBuild()
         {
-            labelTask.Text = "Preparing Build";
-            labelTaskpct.Text = "0%";
-            pbTask.Maximum = 2400;
-            pbTask.Value = 0;
-            //80% complete
-            pbTotal.Value = 65600;
+            Invoke((MethodInvoker)delegate
+            {
+                labelTask.Text = "Preparing Build";
+                labelTaskpct.Text = "0%";
+                pbTask.Maximum = 2400;
+                pbTask.Value = 0;
+                //80% complete
+                pbTotal.Value = 65600;
+            });
             int numskins = 0;
             int numscripts = 0;
             foreach (Object skin in clbSkins.CheckedItems)
@@ -1393,7 +1441,7 @@ namespace dXBMC
             {
                 numscripts++;
             }
-            pbTotal.Value = 66000+numskins*20000+numscripts*1000;
+            Invoke((MethodInvoker)delegate { pbTotal.Value = 66000+numskins*20000+numscripts*1000; });
             watcherXBMC.EnableRaisingEvents = true;
             String[] foldersNotToCopy = { ".svn", "CVS" };
             String[] filesNotToCopy = { "Thumbs.db", "Desktop.ini", "dsstdfx.bin" };
@@ -1466,8 +1514,11 @@ namespace dXBMC
                 emailExit();
             }
             writeOutputLine("prepareBuild completed at " + labelTaskpct.Text + " using maximum " + pbTask.Maximum);
-            labelTaskpct.Text = "100%";
-            pbTask.Value = pbTask.Maximum;
+            Invoke((MethodInvoker)delegate
+            {
+                labelTaskpct.Text = "100%";
+                pbTask.Value = pbTask.Maximum;
+            });
         }
 
         /// <summary>
@@ -1572,6 +1623,11 @@ namespace dXBMC
         /// </param>
         private void writeOutputLine(String s)
         {
+            if (richtextOutput.InvokeRequired)
+            {
+                richtextOutput.Invoke(new Action<String>(writeOutputLine), s);
+                return;
+            }
             richtextOutput.AppendText(DateTime.Now.ToString("hh:mm") + ": " + s + Environment.NewLine);
         }
 
@@ -1590,7 +1646,7 @@ namespace dXBMC
             {
                 MessageBox.Show(null, message, caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
-            richtextOutput.AppendText(DateTime.Now.ToString("hh:mm") + ": " + message + Environment.NewLine);
+            writeOutputLine(message);
         }
 
         /// <summary>

@@ -30,6 +30,7 @@ namespace dXBMC.Tests
         Form1 FtpForm(string password)
         {
             Form1 form = new Form1();
+            form.Show();
             Lab.Get<CheckBox>(form, "cBatch").Checked = true;
             Lab.Get<ListBox>(form, "listBuildtype").Text = "Local";
             Lab.Get<CheckBox>(form, "cFtp").Checked = true;

@@ -159,29 +159,20 @@ namespace dXBMC.Tests
         }
 
         /// <summary>
-        /// runs dXBMC.exe as its own process in folder, as a user starts it. Its build thread writes to
-        /// the window while Mono creates it, which Mono's WinForms now and then fails on with an
-        /// unhandled exception or a hang (where the run itself ends with 0): such a run is tried again
+        /// runs dXBMC.exe as its own process in folder, as a user starts it
         /// </summary>
         public static void RunUnattended(string folder, string arguments)
         {
             ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + typeof(Form1).Assembly.Location + "\" " + arguments);
             info.WorkingDirectory = folder;
             info.UseShellExecute = false;
-            for (int tries = 1; ; tries++)
+            using (Process run = Process.Start(info))
             {
-                using (Process run = Process.Start(info))
-                {
-                    bool ended = run.WaitForExit(30000);
-                    if (!ended)
-                        run.Kill();
-                    if ((ended && run.ExitCode == 0) || tries == 3)
-                    {
-                        Assert.True(ended, "dXBMC did not end by itself");
-                        Assert.Equal(0, run.ExitCode);
-                        return;
-                    }
-                }
+                bool ended = run.WaitForExit(30000);
+                if (!ended)
+                    run.Kill();
+                Assert.True(ended, "dXBMC did not end by itself");
+                Assert.Equal(0, run.ExitCode);
             }
         }
 

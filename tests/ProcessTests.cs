@@ -36,6 +36,7 @@ namespace dXBMC.Tests
                 "echo \"A    $3/skin.xml\"; echo \"Checked out revision 4321.\"");
             using (Form1 form = new Form1())
             {
+                form.Show();
                 Lab.Call(form, "svn", "MC360", "skins", "https://svn.example.org/MC360");
                 Assert.Equal("4321", Lab.Get<string>(null, "revision"));
                 Assert.Contains("Data Folder\\Program Files\\skins\\MC360/skin.xml", Lab.Get<RichTextBox>(form, "richtextOutput").Text);
@@ -64,6 +65,7 @@ namespace dXBMC.Tests
             Directory.CreateDirectory(Path.Combine(folder, xbmc + "\\skin\\Project Mayhem III\\media"));
             using (Form1 form = new Form1())
             {
+                form.Show();
                 Lab.Get<CheckBox>(form, "cBatch").Checked = true;
                 Lab.Get<ProgressBar>(form, "pbTotal").Maximum = 81600;
                 Lab.Get<CheckBox>(form, "cRebuild").Checked = true;

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using Xunit;
 
 namespace dXBMC.Tests
@@ -13,13 +14,16 @@ namespace dXBMC.Tests
         public void OptionsStartAnUnattendedBuildThatLogsThemAndEnds()
         {
             string folder = Lab.NewFolder();
-            Lab.RunUnattended(folder, "-BuildType Local --email=0 /rename:XBMC-nightly");
+            //enough checkout lines that the log scrolls while the build thread writes to it
+            Lab.Script(Path.Combine(folder, "Data Folder\\Program Files\\SVN\\svn"),
+                "seq 200 | sed 's/^/A    file/'; echo \"Checked out revision 4321.\"");
+            Lab.RunUnattended(folder, "-BuildType Update --email=0 /rename:XBMC-nightly");
             string log = Lab.Log(folder);
             Assert.Contains("Batch: True", log);
-            Assert.Contains("BuildType: Local", log);
+            Assert.Contains("BuildType: Update", log);
             Assert.Contains("FTP: True", log);
             Assert.Contains("Rename: XBMC-nightly", log);
-            Assert.Contains("xbmc.sln not found", log);
+            Assert.Contains("Got revision number as [4321]", log);
         }
 
         [Fact]
