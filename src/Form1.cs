@@ -123,6 +123,7 @@ namespace dXBMC
                 tabControl.TabPages[0].Enabled = false;
                 tabControl.TabPages[1].Enabled = false;
                 tabControl.SelectTab(2);
+                buildpath = "Data Folder\\Finished Builds\\" + txtRarname.Text;
                 Shown += delegate { threadBuild.Start(); };
             }
             
@@ -1395,7 +1396,7 @@ namespace dXBMC
                 //patch xbe
                 writeOutputLine("Patching XBE");
                 runProcess("Patch XBE", @"Data Folder\Program Files\XBMC\Tools\xbepatch\xbepatch.exe",
-                    "Data Folder\\Program Files\\XBMC\\Release\\default.xbe");
+                    "\"Data Folder\\Program Files\\XBMC\\Release\\default.xbe\"");
 
                 //build textures.xpr
                 runProcess("Build textures.xpr", @"Data Folder\Program Files\XBMC\Tools\XBMCTex\XBMCTex.exe",
@@ -1498,7 +1499,7 @@ namespace dXBMC
                     File.Copy("Data Folder\\Program Files\\Sources.xml", "Data Folder\\Program Files\\Build\\userdata\\Sources.xml");
 
                 //unrar web
-                runProcess("UnRar web", wrlocation+@"\UnRar.exe", @" x -r -y ""Data Folder\Program Files\XBMC\web\Pro*.rar"" ""Data Folder\Program Files\Build\web\""");
+                runProcess("UnRar web", wrlocation+@"\UnRar.exe", @" x -r -y ""Data Folder\Program Files\XBMC\web\Pro*.rar"" ""Data Folder\Program Files\Build\web\\""");
 
                 //rar built files and all extras in both Program Files\Build and Post build Extras into a rar
                 //use win rar with args
