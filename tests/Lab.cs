@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -45,7 +46,7 @@ namespace dXBMC.Tests
 
         /// <summary>
         /// a fresh working folder with the package folders under the names Mono looks for, and a
-        /// Settings.xml holding the given elements and the Visual Studio and WinRAR locations
+        /// Settings.xml holding the given elements, the Visual Studio location and the WinRAR stand-ins' folder
         /// </summary>
         public static string NewFolder(string settings = "")
         {
@@ -54,10 +55,30 @@ namespace dXBMC.Tests
                 "Data Folder\\Program Files\\Docs", "Data Folder\\Program Files\\SVN", "Data Folder\\Program Files\\Settings" })
                 Directory.CreateDirectory(Path.Combine(folder, d));
             File.WriteAllText(Path.Combine(folder, "devenv.exe"), "");
+            string winrar = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "stubs", "WinRAR"));
             File.WriteAllText(Path.Combine(folder, "Data Folder\\Program Files\\Settings\\Settings.xml"),
-                "<dXBMC><vslocation>" + folder + "/devenv.exe</vslocation><wrlocation>" + folder + "</wrlocation>" + settings + "</dXBMC>");
+                "<dXBMC><vslocation>" + folder + "/devenv.exe</vslocation><wrlocation>" + winrar + "</wrlocation>" + settings + "</dXBMC>");
             Directory.SetCurrentDirectory(folder);
             return folder;
+        }
+
+        /// <summary>
+        /// the XBMC sources in folder as getSource, rebuildXBMC and prepareBuild read them, with Visual
+        /// Studio and the two Tools programs as scripts
+        /// </summary>
+        public static void Sources(string folder)
+        {
+            string xbmc = Path.Combine(folder, "Data Folder\\Program Files\\XBMC\\");
+            foreach (string d in new[] { "credits", "language", "media", "screensavers", "sounds", "system", "visualisations", "UserData", "web", "Release" })
+                Directory.CreateDirectory(xbmc + d);
+            foreach (string d in new[] { "720p", "1080i", "fonts", "NTSC", "NTSC16x9", "PAL", "PAL16x9", "sounds", "media" })
+                Directory.CreateDirectory(xbmc + "skin\\Project Mayhem III\\" + d);
+            File.WriteAllText(xbmc + "xbmc.sln", "");
+            File.WriteAllText(xbmc + "Release\\default.xbe", "xbe");
+            File.WriteAllText(xbmc + "skin\\Project Mayhem III\\skin.xml", "<skin/>");
+            Script(Path.Combine(folder, "devenv.exe"), "echo \"$1|$2|$3|$4|$5|$6\" >> \"$2\"");
+            Script(xbmc + "Tools\\xbepatch\\xbepatch.exe", "echo patched \"$1\"");
+            Script(xbmc + "Tools\\XBMCTex\\XBMCTex.exe", "touch \"$6\\\\textures.xpr\"");
         }
 
         /// <summary>
@@ -159,20 +180,23 @@ namespace dXBMC.Tests
         }
 
         /// <summary>
-        /// runs dXBMC.exe as its own process in folder, as a user starts it
+        /// runs dXBMC.exe as its own process in folder, as a user starts it, and gives back its standard output
         /// </summary>
-        public static void RunUnattended(string folder, string arguments)
+        public static string RunUnattended(string folder, string arguments)
         {
             ProcessStartInfo info = new ProcessStartInfo("mono", "\"" + typeof(Form1).Assembly.Location + "\" " + arguments);
             info.WorkingDirectory = folder;
             info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
             using (Process run = Process.Start(info))
             {
+                Task<string> output = run.StandardOutput.ReadToEndAsync();
                 bool ended = run.WaitForExit(30000);
                 if (!ended)
                     run.Kill();
                 Assert.True(ended, "dXBMC did not end by itself");
                 Assert.Equal(0, run.ExitCode);
+                return output.Result;
             }
         }
 

@@ -56,13 +56,8 @@ namespace dXBMC.Tests
         {
             string folder = Lab.NewFolder();
             string xbmc = "Data Folder\\Program Files\\XBMC";
-            Directory.CreateDirectory(Path.Combine(folder, xbmc + "\\Release"));
-            File.WriteAllText(Path.Combine(folder, xbmc + "\\Release\\default.xbe"), "xbe");
+            Lab.Sources(folder);
             File.WriteAllText(Path.Combine(folder, "Data Folder\\Pre Build Extras", "extra.txt"), "extra");
-            Lab.Script(Path.Combine(folder, "devenv.exe"), "echo \"$1|$2|$3|$4|$5|$6\" >> \"$2\"");
-            Lab.Script(Path.Combine(folder, xbmc + "\\Tools\\xbepatch\\xbepatch.exe"), "echo patched \"$*\"");
-            Lab.Script(Path.Combine(folder, xbmc + "\\Tools\\XBMCTex\\XBMCTex.exe"), "touch \"$6\\\\textures.xpr\"");
-            Directory.CreateDirectory(Path.Combine(folder, xbmc + "\\skin\\Project Mayhem III\\media"));
             using (Form1 form = new Form1())
             {
                 form.Show();
@@ -75,7 +70,7 @@ namespace dXBMC.Tests
                 Assert.Contains("/build|release|xbox|" + xbmc + "\\xbmc.sln", vs);
                 Assert.True(File.Exists(Path.Combine(folder, xbmc, "extra.txt")));
                 string log = Lab.Get<RichTextBox>(form, "richtextOutput").Text;
-                Assert.Contains("patched Data", log);
+                Assert.Contains("patched " + xbmc + "\\Release\\default.xbe", log);
                 Assert.Contains("Found textures.xpr, build OK", log);
             }
         }

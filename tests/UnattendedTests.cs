@@ -27,19 +27,34 @@ namespace dXBMC.Tests
         }
 
         [Fact]
-        public void AFailedBuildEmailsItsLog()
+        public void ALocalBuildIsPackedSentByFtpMailedAndShutsDown()
         {
-            int port = Lab.FreePort();
-            Process smtp = Lab.Server(port, "-m aiosmtpd -n -l 127.0.0.1:" + port);
-            string folder = Lab.NewFolder("<cgoogle>False</cgoogle><smtpserver>127.0.0.1</smtpserver><smtpport>" + port + "</smtpport><ssl>False</ssl>");
-            Lab.RunUnattended(folder, "-BuildType=Local -Email=1 -Emailto=me@example.org");
+            int smtpPort = Lab.FreePort();
+            int ftpPort = Lab.FreePort();
+            string server = Path.Combine(Path.GetTempPath(), "dxbmc-ftp-" + Guid.NewGuid().ToString("N"));
+            //Mono's Path.GetFileName keeps the build's Windows folders in the remote name
+            Directory.CreateDirectory(Path.Combine(server, "Data Folder", "Finished Builds"));
+            Process smtp = Lab.Server(smtpPort, "-m aiosmtpd -n -l 127.0.0.1:" + smtpPort);
+            Process ftp = Lab.Server(ftpPort, "-m pyftpdlib -i 127.0.0.1 -p " + ftpPort + " -w -u xbox -P xbox -d \"" + server + "\"");
+            string folder = Lab.NewFolder("<cgoogle>False</cgoogle><smtpserver>127.0.0.1</smtpserver><smtpport>" + smtpPort + "</smtpport><ssl>False</ssl>");
+            Lab.Sources(folder);
+            Directory.CreateDirectory(Path.Combine(folder, "web"));
+            File.WriteAllText(Path.Combine(folder, "web", "index.html"), "<html/>");
+            Process.Start("bsdtar", "-c -f \"Data Folder\\Program Files\\XBMC\\web\\Project.rar\" -C web index.html").WaitForExit();
+
+            string output = Lab.RunUnattended(folder, "-BuildType=Local -IP=127.0.0.1 -Port=" + ftpPort + " -User=xbox -Pass=xbox -Emailto=me@example.org -Shutdown=1");
             smtp.Kill();
+            ftp.Kill();
+            Assert.Contains("Shutdown requested: ShutDown", output);
+            Assert.Contains("Complete!", Lab.Log(folder));
             string mail = smtp.StandardOutput.ReadToEnd();
-            string date = DateTime.Now.ToString("yyyy-MM-dd");
             Assert.Contains("me@example.org", mail);
-            Assert.Contains(date + " XBMCDBR Build Log", mail);
-            Assert.Contains("DXBMC-emaillog-" + date + ".txt", mail);
-            Assert.Contains("Preparing and sending email", Lab.Log(folder));
+            Assert.Contains("DXBMC-emaillog-" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt", mail);
+            string rar = Assert.Single(Directory.GetFiles(Path.Combine(server, "Data Folder", "Finished Builds")));
+            Process list = Process.Start(new ProcessStartInfo("bsdtar", "-t -f \"" + rar + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            string names = list.StandardOutput.ReadToEnd();
+            Assert.Contains("default.xbe", names);
+            Assert.Contains("web/index.html", names);
         }
     }
 }
