@@ -48,8 +48,10 @@ namespace dXBMC.Tests
             Assert.Contains("Shutdown requested: ShutDown", output);
             Assert.Contains("Complete!", Lab.Log(folder));
             string mail = smtp.StandardOutput.ReadToEnd();
+            string date = DateTime.Now.ToString("yyyy-MM-dd");
             Assert.Contains("me@example.org", mail);
-            Assert.Contains("DXBMC-emaillog-" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt", mail);
+            Assert.Contains(date + " XBMCDBR Build Log", mail);
+            Assert.Contains("DXBMC-emaillog-" + date + ".txt", mail);
             string rar = Assert.Single(Directory.GetFiles(Path.Combine(server, "Data Folder", "Finished Builds")));
             Process list = Process.Start(new ProcessStartInfo("bsdtar", "-t -f \"" + rar + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
             string names = list.StandardOutput.ReadToEnd();
