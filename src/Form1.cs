@@ -1306,7 +1306,7 @@ namespace dXBMC
                         //get svn changelog
                         args = " log " + svnaddress + " --limit 100 --xml";
                         runProcess("Get Changelog XML", dir, args, "Data Folder\\Changelog.xml");
-                        runProcess("Build Changelog",changelogdir,"Data Folder\\Changelog.xml");
+                        runProcess("Build Changelog",changelogdir,"\"Data Folder\\Changelog.xml\"");
                         break;
                     case "Local":
                         writeOutputLine("Attempting to use local sources");

@@ -17,6 +17,7 @@ namespace dXBMC.Tests
             //enough checkout lines that the log scrolls while the build thread writes to it
             Lab.Script(Path.Combine(folder, "Data Folder\\Program Files\\SVN\\svn"),
                 "seq 200 | sed 's/^/A    file/'; echo \"Checked out revision 4321.\"");
+            Lab.Script(Path.Combine(folder, "Data Folder\\Program Files\\XBMC\\tools\\changelog\\changelog"), "echo \"changelog from $1\"");
             Lab.RunUnattended(folder, "-BuildType Update --email=0 /rename:XBMC-nightly");
             string log = Lab.Log(folder);
             Assert.Contains("Batch: True", log);
@@ -24,6 +25,7 @@ namespace dXBMC.Tests
             Assert.Contains("FTP: True", log);
             Assert.Contains("Rename: XBMC-nightly", log);
             Assert.Contains("Got revision number as [4321]", log);
+            Assert.Contains("changelog from Data Folder\\Changelog.xml", log);
         }
 
         [Fact]
