@@ -1414,8 +1414,11 @@ namespace dXBMC
                 emailExit();
             }
             writeOutputLine("Build completed at " + labelTaskpct.Text + " using maximum " + pbTask.Maximum);
-            labelTaskpct.Text = "100%";
-            pbTask.Value = pbTask.Maximum;
+            Invoke((MethodInvoker)delegate
+            {
+                labelTaskpct.Text = "100%";
+                pbTask.Value = pbTask.Maximum;
+            });
         }
 
         /// <summary>
