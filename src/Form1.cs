@@ -1205,10 +1205,11 @@ namespace dXBMC
                 Boolean gotRevNumber = false;
                 for (int i = 1; i <= 10; i++)
                 {
+                    int nIdxStart = richtextOutput.Text.Length;
                     runProcess("SVN checkout " + i, dir, args);
 
                     // run the process and analyze the output
-                    int nIdx = richtextOutput.Text.IndexOf(checkedOut);
+                    int nIdx = richtextOutput.Text.IndexOf(checkedOut, nIdxStart);
 
                     if (nIdx != -1)
                     {

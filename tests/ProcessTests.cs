@@ -40,6 +40,11 @@ namespace dXBMC.Tests
                 Lab.Call(form, "svn", "MC360", "skins", "https://svn.example.org/MC360");
                 Assert.Equal("4321", Lab.Get<string>(null, "revision"));
                 Assert.Contains("Data Folder\\Program Files\\skins\\MC360/skin.xml", Lab.Get<RichTextBox>(form, "richtextOutput").Text);
+
+                //the next checkout reads its own revision, not the one already in the log
+                Lab.Script(Path.Combine(folder, "Data Folder\\Program Files\\SVN\\svn"), "echo \"Checked out revision 4322.\"");
+                Lab.Call(form, "svn", "Aeon", "skins", "https://svn.example.org/Aeon");
+                Assert.Equal("4322", Lab.Get<string>(null, "revision"));
             }
         }
 
