@@ -900,6 +900,7 @@ namespace dXBMC
                 labelTaskpct.Text = "0%";
                 pbTotal.Value = 66000;
             });
+            String cd = Directory.GetCurrentDirectory().ToString();
             try
             {
                 watcherXBMC.EnableRaisingEvents = false;
@@ -923,7 +924,7 @@ namespace dXBMC
                     svn(skin.ToString(), "skins", "https://svn.sourceforge.net/svnroot/xboxmediacenter/" + skin.ToString());
 
                     //bulid textures.xpr
-                    String cd = Directory.GetCurrentDirectory().ToString();
+                    cd = Directory.GetCurrentDirectory().ToString();
                     Directory.SetCurrentDirectory("Data Folder\\Program Files\\Skins\\" + skin.ToString());
                     Invoke((MethodInvoker)delegate { labelTask.Text = "Building Textures"; });
                     runProcess("Build Textures for " + skin.ToString(), "media\\XBMCTex.bat", null);
@@ -978,6 +979,7 @@ namespace dXBMC
             }
             catch (Exception ex)
             {
+                Directory.SetCurrentDirectory(cd);
                 writeandMessage(ex.Message, "dXMBC ERROR");
             }
             writeOutputLine("getSkins completed at " + labelTaskpct.Text + " using maximum " + pbTask.Maximum);
@@ -1009,6 +1011,7 @@ namespace dXBMC
             watcherBuild.EnableRaisingEvents = false;
             watcherAll.EnableRaisingEvents = true;
 
+            String cd = Directory.GetCurrentDirectory().ToString();
             try
             {
                 foreach (Object script in clbScripts.CheckedItems)
@@ -1026,7 +1029,7 @@ namespace dXBMC
                     svn(script.ToString(), "scripts", "http://xbmc-scripting.googlecode.com/svn/trunk/" + script.ToString());
 
                     //move build
-                    String cd = Directory.GetCurrentDirectory().ToString();
+                    cd = Directory.GetCurrentDirectory().ToString();
                     Directory.SetCurrentDirectory("Data Folder\\Program Files\\Scripts\\" + script.ToString());
 
                     if (Directory.Exists("BUILD"))
@@ -1062,6 +1065,7 @@ namespace dXBMC
             }
             catch (Exception ex)
             {
+                Directory.SetCurrentDirectory(cd);
                 writeandMessage(ex.Message, "dXMBC ERROR");
             }
             writeOutputLine("getScripts completed at "+labelTaskpct.Text+" using maximum "+pbTask.Maximum);

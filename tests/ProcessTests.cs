@@ -49,6 +49,23 @@ namespace dXBMC.Tests
         }
 
         [Fact]
+        public void AFailedSkinStepIsLoggedAndLeavesTheWorkingFolderAsItWas()
+        {
+            string folder = Lab.NewFolder();
+            Lab.Script(Path.Combine(folder, "Data Folder\\Program Files\\SVN\\svn"), "echo \"Checked out revision 4321.\"");
+            using (Form1 form = new Form1())
+            {
+                form.Show();
+                Lab.Get<CheckBox>(form, "cBatch").Checked = true;
+                Lab.Get<ProgressBar>(form, "pbTotal").Maximum = 81600;
+                Lab.Get<CheckedListBox>(form, "clbSkins").SetItemChecked(0, true);
+                Lab.Call(form, "getSkins");
+                Assert.Contains("media\\XBMCTex.bat", Lab.Get<RichTextBox>(form, "richtextOutput").Text);
+                Assert.Equal(folder, Directory.GetCurrentDirectory());
+            }
+        }
+
+        [Fact]
         public void AMissingProgramThrowsForTheStepToReport()
         {
             Lab.NewFolder();
