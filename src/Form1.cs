@@ -1493,7 +1493,7 @@ namespace dXBMC
                 File.Copy("Data Folder\\Program Files\\XBMC\\Release\\default.xbe", "Data Folder\\Program Files\\Build\\default.xbe", true);
 
                 if (File.Exists("Data Folder\\Changelog.txt"))
-                    File.Copy("Data Folder\\Changelog.txt", "Data Folder\\Program Files\\Build\\Changelog.txt");
+                    File.Copy("Data Folder\\Changelog.txt", "Data Folder\\Program Files\\Build\\Changelog.txt", true);
 
                 writeOutputLine("Build files copied.");
 
@@ -1504,7 +1504,7 @@ namespace dXBMC
                 
                 //copy old sources from data folder if asked
                 if(cSources.Checked && File.Exists("Data Folder\\Program Files\\Sources.xml"))
-                    File.Copy("Data Folder\\Program Files\\Sources.xml", "Data Folder\\Program Files\\Build\\userdata\\Sources.xml");
+                    File.Copy("Data Folder\\Program Files\\Sources.xml", "Data Folder\\Program Files\\Build\\userdata\\Sources.xml", true);
 
                 //unrar web
                 runProcess("UnRar web", wrlocation+@"\UnRar.exe", @" x -r -y ""Data Folder\Program Files\XBMC\web\Pro*.rar"" ""Data Folder\Program Files\Build\web\\""");

@@ -38,8 +38,13 @@ namespace dXBMC.Tests
             Directory.CreateDirectory(Path.Combine(server, "Data Folder", "Finished Builds"));
             Process smtp = Lab.Server(smtpPort, "-m aiosmtpd -n -l 127.0.0.1:" + smtpPort);
             Process ftp = Lab.Server(ftpPort, "-m pyftpdlib -i 127.0.0.1 -p " + ftpPort + " -w -u xbox -P xbox -d \"" + server + "\"");
-            string folder = Lab.NewFolder("<cgoogle>False</cgoogle><smtpserver>127.0.0.1</smtpserver><smtpport>" + smtpPort + "</smtpport><ssl>False</ssl>");
+            string folder = Lab.NewFolder("<cgoogle>False</cgoogle><smtpserver>127.0.0.1</smtpserver><smtpport>" + smtpPort + "</smtpport><ssl>False</ssl><csources>True</csources>");
             Lab.Sources(folder);
+            File.WriteAllText(Path.Combine(folder, "Data Folder\\Changelog.txt"), "changes");
+            File.WriteAllText(Path.Combine(folder, "Data Folder\\Program Files\\Sources.xml"), "<sources/>");
+            //a run that stopped before "Deleting build folder" left its build behind
+            File.WriteAllText(Path.Combine(folder, "Data Folder\\Program Files\\Build\\Changelog.txt"), "old");
+            File.WriteAllText(Path.Combine(folder, "Data Folder\\Program Files\\Build\\userdata\\Sources.xml"), "old");
             Directory.CreateDirectory(Path.Combine(folder, "web"));
             File.WriteAllText(Path.Combine(folder, "web", "index.html"), "<html/>");
             Process.Start("bsdtar", "-c -f \"Data Folder\\Program Files\\XBMC\\web\\Project.rar\" -C web index.html").WaitForExit();
