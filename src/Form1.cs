@@ -924,7 +924,6 @@ namespace dXBMC
                     svn(skin.ToString(), "skins", "https://svn.sourceforge.net/svnroot/xboxmediacenter/" + skin.ToString());
 
                     //bulid textures.xpr
-                    cd = Directory.GetCurrentDirectory().ToString();
                     Directory.SetCurrentDirectory("Data Folder\\Program Files\\Skins\\" + skin.ToString());
                     Invoke((MethodInvoker)delegate { labelTask.Text = "Building Textures"; });
                     runProcess("Build Textures for " + skin.ToString(), "media\\XBMCTex.bat", null);
@@ -1029,7 +1028,6 @@ namespace dXBMC
                     svn(script.ToString(), "scripts", "http://xbmc-scripting.googlecode.com/svn/trunk/" + script.ToString());
 
                     //move build
-                    cd = Directory.GetCurrentDirectory().ToString();
                     Directory.SetCurrentDirectory("Data Folder\\Program Files\\Scripts\\" + script.ToString());
 
                     if (Directory.Exists("BUILD"))
