@@ -93,7 +93,7 @@ namespace dXBMC
         private CheckBox cSSL;
         private TextBox txtsmtpPort;
         private TextBox txtsmtpServer;
-        private TextBox txtstmpUser;
+        private TextBox txtsmtpUser;
         private TextBox txtsmtpPass;
         private TextBox txtEmail;
         private RadioButton rFolder;
@@ -169,7 +169,7 @@ namespace dXBMC
             cDelete.Checked = sInfo.getcDelete();
             cEmail.Checked = sInfo.getcEmail();
             txtEmail.Text = sInfo.getEmail();
-            txtstmpUser.Text = sInfo.getsmtpUser();
+            txtsmtpUser.Text = sInfo.getsmtpUser();
             txtsmtpPass.Text = sInfo.getsmtpPass();
             cGoogle.Checked = sInfo.getcGoogle();
             txtsmtpServer.Text = sInfo.getsmtpServer();
@@ -329,7 +329,7 @@ namespace dXBMC
             if (commands["GUser"] != null)
             {
                 cEmail.Checked = true;
-                txtstmpUser.Text = commands["GUser"];
+                txtsmtpUser.Text = commands["GUser"];
             }
             if (commands["GPass"] != null)
             {
@@ -392,7 +392,7 @@ namespace dXBMC
             if (cEmail.Checked)
             {
                 txtEmail.Enabled = true;
-                txtstmpUser.Enabled = true;
+                txtsmtpUser.Enabled = true;
                 txtsmtpPass.Enabled = true;
                 cGoogle.Enabled = true;
                 txtsmtpServer.Enabled = true;
@@ -402,7 +402,7 @@ namespace dXBMC
             else
             {
                 txtEmail.Enabled = false;
-                txtstmpUser.Enabled = false;
+                txtsmtpUser.Enabled = false;
                 txtsmtpPass.Enabled = false;
                 cGoogle.Enabled = false;
                 txtsmtpServer.Enabled = false;
@@ -486,7 +486,7 @@ namespace dXBMC
                     MessageBox.Show(null, "Invalid Email Address", "ERROR");
                     return false;
                 }
-                if (txtstmpUser.Text == "Username")
+                if (txtsmtpUser.Text == "Username")
                 {
                     MessageBox.Show(null, "Please Enter A SMTP Username", "ERROR");
                     return false;
@@ -571,7 +571,7 @@ namespace dXBMC
                 writer.WriteElementString("cdelete", Convert.ToString(cDelete.Checked));
                 writer.WriteElementString("cemail", Convert.ToString(cEmail.Checked));
                 writer.WriteElementString("email", txtEmail.Text);
-                writer.WriteElementString("smtpuser", txtstmpUser.Text);
+                writer.WriteElementString("smtpuser", txtsmtpUser.Text);
                 writer.WriteElementString("smtppass", txtsmtpPass.Text);
                 writer.WriteElementString("cgoogle", Convert.ToString(cGoogle.Checked));
                 writer.WriteElementString("smtpserver", txtsmtpServer.Text);
@@ -619,14 +619,14 @@ namespace dXBMC
                     SmtpClient clientmail = new SmtpClient();
                     if (cGoogle.Checked)
                     {
-                        clientmail.Credentials = new NetworkCredential(txtstmpUser.Text + "@gmail.com", txtsmtpPass.Text);
+                        clientmail.Credentials = new NetworkCredential(txtsmtpUser.Text + "@gmail.com", txtsmtpPass.Text);
                         clientmail.Port = 587;
                         clientmail.Host = "smtp.gmail.com";
                         clientmail.EnableSsl = true;
                     }
                     else
                     {
-                        clientmail.Credentials = new NetworkCredential(txtstmpUser.Text, txtsmtpPass.Text);
+                        clientmail.Credentials = new NetworkCredential(txtsmtpUser.Text, txtsmtpPass.Text);
                         clientmail.Port = Convert.ToInt32(txtsmtpPort.Text);
                         clientmail.Host = txtsmtpServer.Text;
                         clientmail.EnableSsl = cSSL.Checked;
@@ -1101,7 +1101,7 @@ namespace dXBMC
             writeOutputLine("SETTINGS:\nBatch: " + cBatch.Checked + "\nBuildType: " + listBuildtype.Text+ "\nRebuild: " + cRebuild.Checked+ "\nFTP: " + cFtp.Checked
                 +"\nIP: "+txtIP.Text+"\nPort: "+txtPort.Text+"\nUser: "+txtUser.Text+"\nPath: "+txtPath.Text
                 +"\nDelete: "+cDelete.Checked+ "\nFTP Folder: "+rFolder.Checked+"\nRename: "+txtRename.Text+"\nOverwrite: "
-                +cOverwrite.Checked+"\nEmail: "+txtEmail.Text+"\nGmail User: "+txtstmpUser.Text+"\nShutdown: "+cShutdown.Checked);
+                +cOverwrite.Checked+"\nEmail: "+txtEmail.Text+"\nGmail User: "+txtsmtpUser.Text+"\nShutdown: "+cShutdown.Checked);
             try
             {
                 getSource();
@@ -1842,7 +1842,7 @@ namespace dXBMC
             if (cEmail.Checked)
             {
                 txtEmail.Enabled = true;
-                txtstmpUser.Enabled = true;
+                txtsmtpUser.Enabled = true;
                 txtsmtpPass.Enabled = true;
                 cGoogle.Enabled = true;
                 txtsmtpServer.Enabled = true;
@@ -1852,7 +1852,7 @@ namespace dXBMC
             else
             {
                 txtEmail.Enabled = false;
-                txtstmpUser.Enabled = false;
+                txtsmtpUser.Enabled = false;
                 txtsmtpPass.Enabled = false;
                 cGoogle.Enabled = false;
                 txtsmtpServer.Enabled = false;
@@ -1931,7 +1931,7 @@ namespace dXBMC
             this.cSSL = new System.Windows.Forms.CheckBox();
             this.txtsmtpPort = new System.Windows.Forms.TextBox();
             this.txtsmtpServer = new System.Windows.Forms.TextBox();
-            this.txtstmpUser = new System.Windows.Forms.TextBox();
+            this.txtsmtpUser = new System.Windows.Forms.TextBox();
             this.txtsmtpPass = new System.Windows.Forms.TextBox();
             this.txtEmail = new System.Windows.Forms.TextBox();
             this.tabExtras = new System.Windows.Forms.TabPage();
@@ -2271,7 +2271,7 @@ namespace dXBMC
             this.groupBox1.Controls.Add(this.cSSL);
             this.groupBox1.Controls.Add(this.txtsmtpPort);
             this.groupBox1.Controls.Add(this.txtsmtpServer);
-            this.groupBox1.Controls.Add(this.txtstmpUser);
+            this.groupBox1.Controls.Add(this.txtsmtpUser);
             this.groupBox1.Controls.Add(this.txtsmtpPass);
             this.groupBox1.Location = new System.Drawing.Point(9, 38);
             this.groupBox1.Name = "groupBox1";
@@ -2315,13 +2315,13 @@ namespace dXBMC
             this.txtsmtpServer.Size = new System.Drawing.Size(114, 20);
             this.txtsmtpServer.TabIndex = 14;
             // 
-            // txtstmpUser
+            // txtsmtpUser
             // 
-            this.txtstmpUser.Location = new System.Drawing.Point(8, 18);
-            this.txtstmpUser.Name = "txtstmpUser";
-            this.txtstmpUser.Size = new System.Drawing.Size(157, 20);
-            this.txtstmpUser.TabIndex = 12;
-            this.txtstmpUser.Text = "Username";
+            this.txtsmtpUser.Location = new System.Drawing.Point(8, 18);
+            this.txtsmtpUser.Name = "txtsmtpUser";
+            this.txtsmtpUser.Size = new System.Drawing.Size(157, 20);
+            this.txtsmtpUser.TabIndex = 12;
+            this.txtsmtpUser.Text = "Username";
             // 
             // txtsmtpPass
             // 

@@ -69,7 +69,7 @@ namespace dXBMC.Tests
                 Assert.False(passed);
 
                 Lab.Get<TextBox>(form, "txtEmail").Text = "me@example.org";
-                Lab.Get<TextBox>(form, "txtstmpUser").Text = "me";
+                Lab.Get<TextBox>(form, "txtsmtpUser").Text = "me";
                 Lab.Get<TextBox>(form, "txtsmtpPass").Text = "secret";
                 Lab.Get<CheckBox>(form, "cGoogle").Checked = true;
                 Assert.Empty(Lab.CloseBoxes(() => passed = (bool)Lab.Call(form, "checkSettings")));
