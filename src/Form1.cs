@@ -566,7 +566,7 @@ namespace dXBMC
                 writer.WriteElementString("path", txtPath.Text);
                 writer.WriteElementString("rrar", Convert.ToString(rRar.Checked));
                 writer.WriteElementString("rfolder", Convert.ToString(rFolder.Checked));
-                writer.WriteElementString("rename", Convert.ToString(txtRename.Text));
+                writer.WriteElementString("rename", txtRename.Text);
                 writer.WriteElementString("coverwrite", Convert.ToString(cOverwrite.Checked));
                 writer.WriteElementString("cdelete", Convert.ToString(cDelete.Checked));
                 writer.WriteElementString("cemail", Convert.ToString(cEmail.Checked));
@@ -680,7 +680,7 @@ namespace dXBMC
             try
             {
                 if (curdir == "Build" && txtRename.Text != "")
-                    curdir = txtRename.Text.ToString();
+                    curdir = txtRename.Text;
                 FTP.MakeDir(curdir);
             }
             catch
@@ -732,7 +732,7 @@ namespace dXBMC
                 String clearstring = sourceDir.Replace("/", "\\");
                 String[] split = clearstring.Split('\\');
                 String curdir = split[split.Length - 1];
-                String curdirectory = Directory.GetCurrentDirectory().ToString();
+                String curdirectory = Directory.GetCurrentDirectory();
                 if (curdir != ignore)
                 {
                     Directory.CreateDirectory(destination + "\\" + sourceDir);
@@ -773,8 +773,7 @@ namespace dXBMC
             }
             foreach (string directory in Directory.GetDirectories(sourceDir))
             {
-                int innersize=dirSize(directory);
-                size += innersize;
+                size += dirSize(directory);
             }
             return size;
         }
@@ -900,7 +899,7 @@ namespace dXBMC
                 labelTaskpct.Text = "0%";
                 pbTotal.Value = 66000;
             });
-            String cd = Directory.GetCurrentDirectory().ToString();
+            String cd = Directory.GetCurrentDirectory();
             try
             {
                 watcherXBMC.EnableRaisingEvents = false;
@@ -936,7 +935,7 @@ namespace dXBMC
                     Directory.CreateDirectory("BUILD");
                     Directory.CreateDirectory("BUILD\\" + skin.ToString());
                     Directory.CreateDirectory("BUILD\\" + skin.ToString() + "\\media");
-                    string[] directories = Directory.GetDirectories(Directory.GetCurrentDirectory().ToString());
+                    string[] directories = Directory.GetDirectories(Directory.GetCurrentDirectory());
                     String[] split;
                     String name;
                     foreach (String dir in directories)
@@ -947,7 +946,7 @@ namespace dXBMC
                         if (name != ".svn" && name != "BUILD" && name != "media")
                             copyfolder(name, "BUILD\\" + skin.ToString(), ".svn");
                     }
-                    foreach (String file in Directory.GetFiles(Directory.GetCurrentDirectory().ToString()))
+                    foreach (String file in Directory.GetFiles(Directory.GetCurrentDirectory()))
                     {
                         String clearstring = file.Replace("/", "\\");
                         split = clearstring.Split('\\');
@@ -959,7 +958,7 @@ namespace dXBMC
                         if (name.Substring(name.Length - 3, 3) == "txt")
                             File.Copy(name, "BUILD\\" + skin.ToString() + "\\" + name);
                     }
-                    foreach (String media in Directory.GetFiles(Directory.GetCurrentDirectory().ToString() + "\\media"))
+                    foreach (String media in Directory.GetFiles(Directory.GetCurrentDirectory() + "\\media"))
                     {
                         String clearstring = media.Replace("/", "\\");
                         split = clearstring.Split('\\');
@@ -1010,7 +1009,7 @@ namespace dXBMC
             watcherBuild.EnableRaisingEvents = false;
             watcherAll.EnableRaisingEvents = true;
 
-            String cd = Directory.GetCurrentDirectory().ToString();
+            String cd = Directory.GetCurrentDirectory();
             try
             {
                 foreach (Object script in clbScripts.CheckedItems)
@@ -1035,7 +1034,7 @@ namespace dXBMC
                     writeOutputLine("Moving completed " + script.ToString() + " build to extras folder");
                     Directory.CreateDirectory("BUILD");
                     Directory.CreateDirectory("BUILD\\" + script.ToString());
-                    string[] directories = Directory.GetDirectories(Directory.GetCurrentDirectory().ToString());
+                    string[] directories = Directory.GetDirectories(Directory.GetCurrentDirectory());
                     foreach (String dir in directories)
                     {
                         String clearstring = dir.Replace("/", "\\");
@@ -1044,7 +1043,7 @@ namespace dXBMC
                         if (name != ".svn" && name != "BUILD")
                             copyfolder(name, "BUILD\\" + script.ToString(), ".svn");
                     }
-                    foreach (String file in Directory.GetFiles(Directory.GetCurrentDirectory().ToString()))
+                    foreach (String file in Directory.GetFiles(Directory.GetCurrentDirectory()))
                     {
                         String clearstring = file.Replace("/", "\\");
                         String[] split = clearstring.Split('\\');
@@ -1199,10 +1198,9 @@ namespace dXBMC
 
             String dir = "Data Folder\\Program Files\\SVN\\svn";
             String args = " ";
-            String svnaddress = address;
             try
             {
-                args += "checkout \"" + svnaddress + "\" \"Data Folder\\Program Files\\" + type + "\\" + name + "\"";
+                args += "checkout \"" + address + "\" \"Data Folder\\Program Files\\" + type + "\\" + name + "\"";
                 String checkedOut = "Checked out revision ";
                 Boolean gotRevNumber = false;
                 for (int i = 1; i <= 10; i++)
@@ -1684,7 +1682,7 @@ namespace dXBMC
             
             proc.FileName = filename;
             proc.Arguments = arguments;
-            proc.WorkingDirectory = Directory.GetCurrentDirectory().ToString();
+            proc.WorkingDirectory = Directory.GetCurrentDirectory();
 
             proc.StdErrReceived += writeStreamInfo;
             if(outFile != "")
